@@ -1,0 +1,19 @@
+using Solrato.ViewModels;
+
+namespace Solrato
+{
+    /// <summary>
+    /// WeekendSpecialsManager reads ApplicationURL and ApplicationKey each time one is constructed.
+    /// </summary>
+    public class Keys
+    {
+		public const string SenderID = "YOUR_SENDER_ID";
+
+		public static readonly string ApplicationURL = "https://mobile-service.example/";
+
+		public static readonly string ApplicationKey = "YOUR_APPLICATION_KEY";
+
+		public static readonly string ApplicationStorageAccountName = "YOUR_STORAGE_ACCOUNT_NAME";
+		public static readonly string ApplicationStorageAccountKey = "YOUR_STORAGE_ACCOUNT_KEY";
+    }
+}
