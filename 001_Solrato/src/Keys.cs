@@ -1,5 +1,3 @@
-using Solrato.ViewModels;
-
 namespace Solrato
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
-using XLabs.Platform.Device;
 using XLabs.Platform.Services.Geolocation;
 using System.Linq;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using System.Threading.Tasks;
-using Solrato.Controls;
 
 namespace Solrato
 {

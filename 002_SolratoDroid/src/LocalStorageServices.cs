@@ -3,7 +3,6 @@ using Solrato;
 using Solrato.Droid;
 using System.Net.Http;
 using Xamarin.Forms;
-using XLabs.Platform.Device;
 
 namespace Solrato.Droid
 {

@@ -3,7 +3,6 @@ using Android.Provider;
 
 using Android.Telephony;
 using Android.Net;
-using Java.Net;
 using Solrato;
 using Solrato.Droid;
 
