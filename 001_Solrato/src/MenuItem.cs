@@ -22,6 +22,12 @@ namespace Solrato
 		{
 			Add(new MenuItem
 			{
+				Title = "Scan Barcode",
+				ImageName = "hp_scan.png",
+				TargetType = typeof(ScanPage)
+			});
+			Add(new MenuItem
+			{
 				Title = "Percentage Calculator",
 				ImageName = "hp_percentageCalc.png",
 				TargetType = typeof(PercentageCalculatorPage)

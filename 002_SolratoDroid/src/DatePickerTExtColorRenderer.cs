@@ -9,6 +9,8 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 
+[assembly: ExportRenderer(typeof(DatePickerTextColor), typeof(DatePickerTextColorRenderer))]
+
 namespace Solrato.Droid
 {
     public class DatePickerTextColorRenderer : DatePickerRenderer

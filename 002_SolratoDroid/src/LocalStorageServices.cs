@@ -4,6 +4,8 @@ using Solrato.Droid;
 using System.Net.Http;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(LocalStorageServices))]
+
 namespace Solrato.Droid
 {
     public class LocalStorageServices : ILocalStorage

@@ -11,6 +11,8 @@ using System.Runtime.CompilerServices;
 
 using Android.Runtime;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NetworkAvailabilityService))]
+
 namespace Solrato.Droid
 {
     [Preserve (Conditional = true)]

@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using Android.Runtime;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ScanBarcodeService))]
+
 namespace Solrato.Droid
 {
     [Preserve (Conditional = true)]

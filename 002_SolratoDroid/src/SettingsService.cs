@@ -3,6 +3,8 @@ using Solrato;
 using Android.Content;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(SettingsService))]
+
 namespace Solrato.Droid
 {
     public class SettingsService : ISettings

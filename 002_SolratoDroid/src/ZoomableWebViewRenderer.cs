@@ -5,6 +5,8 @@ using Solrato.Droid;
 using System.ComponentModel;
 
 
+[assembly: ExportRenderer(typeof(WebView), typeof(ZoomableWebViewRenderer))]
+
 namespace Solrato.Droid
 {
     public class ZoomableWebViewRenderer : WebViewRenderer
