@@ -7,7 +7,7 @@ namespace Solrato
     {
 		public const string SenderID = "YOUR_SENDER_ID";
 
-		public static readonly string ApplicationURL = "https://mobile-service.example/";
+		public static readonly string ApplicationURL = System.Environment.GetEnvironmentVariable("SOLRATO_SERVICE_URL") ?? "https://mobile-service.example/";
 
 		public static readonly string ApplicationKey = "YOUR_APPLICATION_KEY";
 
