@@ -117,8 +117,9 @@ namespace Android
                 while (!stopped && (busy || dirty || queue.Count > 0 || (operations > 0 && !waitsForTap())))
                 {
                     var left = deadline - DateTime.UtcNow;
-                    if (left <= TimeSpan.Zero || !Monitor.Wait(gate, left < TimeSpan.FromSeconds(1) ? left : TimeSpan.FromSeconds(1)) && DateTime.UtcNow >= deadline)
+                    if (left <= TimeSpan.Zero)
                         throw new TimeoutException("The phone's main thread did not settle.");
+                    Monitor.Wait(gate, left);
                 }
             }
         }

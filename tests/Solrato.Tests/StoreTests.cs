@@ -110,13 +110,13 @@ namespace Solrato.Tests
         }
 
         [Fact]
-        public void WeekendSpecialsManagerRegistersItselfAndStoresTheRow()
+        public async System.Threading.Tasks.Task WeekendSpecialsManagerRegistersItselfAndStoresTheRow()
         {
             var manager = new WeekendSpecialsManager();
             Assert.Same(manager, App.WeekendManager);
 
             var special = new Weekend_Specials { TextPushed = "Half off all coats this weekend" };
-            manager.SaveWeekendSpecialsAsync(special).GetAwaiter().GetResult();
+            await manager.SaveWeekendSpecialsAsync(special);
 
             var row = Cloud.Rows("Weekend_Specials").Single(r => (string)r["textPushed"] == special.TextPushed);
             Assert.Equal(special.ID, (string)row["id"]);
