@@ -88,9 +88,7 @@ namespace Android
             using (var done = new ManualResetEventSlim())
             {
                 Post(s => { try { d(s); } finally { done.Set(); } }, state);
-                while (!done.Wait(100))
-                    lock (gate)
-                        if (stopped) return;
+                done.Wait();
             }
         }
 

@@ -69,10 +69,11 @@ namespace Solrato.Tests
         [InlineData("Scan Barcode")]
         public void PriceEntriesDropBadKeysAndASeventhCharacter(string page)
         {
-            var phone = Launch();
-            Open(phone, page);
+            Phone phone;
             if (page == "Scan Barcode")
-                phone.Do("tap Enter Price Manually");
+                phone = AtManualEntry(out _);
+            else
+                Open(phone = Launch(), page);
 
             Assert.Contains(": 12.5]", phone.Do("type Price 1a2.x5"));
             phone.Do("clear Price");
@@ -101,13 +102,20 @@ namespace Solrato.Tests
             Assert.StartsWith("OPEN https://github.com/zxing/zxing\n== About\n", phone.Do("tap ZXing"));
         }
 
-        [Fact]
-        public void ManualEntryPricesTheLabelWithABlackDatePicker()
+        static Phone AtManualEntry(out string screen)
         {
             var phone = Launch();
             Open(phone, "Scan Barcode");
+            screen = phone.Do("tap Enter Price Manually");
+            return phone;
+        }
+
+        [Fact]
+        public void ManualEntryPricesTheLabelWithABlackDatePicker()
+        {
+            var phone = AtManualEntry(out var screen);
             Assert.Contains("{date: " + DateTime.Today.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "} text=Black",
-                phone.Do("tap Enter Price Manually"));
+                screen);
 
             phone.Do("date " + DateTime.Today.AddYears(-3).ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture));
             phone.Do("type Price 20");
@@ -118,9 +126,7 @@ namespace Solrato.Tests
         [Fact]
         public void ManualEntryAsksForAnEmptyPrice()
         {
-            var phone = Launch();
-            Open(phone, "Scan Barcode");
-            phone.Do("tap Enter Price Manually");
+            var phone = AtManualEntry(out _);
 
             var screen = phone.Do("tap Submit");
 
