@@ -60,7 +60,16 @@ namespace Solrato
 
 		async void CreateControlsForPage()
 		{
-		    var stores = await _azureCloud.GetStores();
+		    List<StoreInfo> stores;
+		    try
+		    {
+		        stores = await _azureCloud.GetStores();
+		    }
+		    catch (Exception)
+		    {
+		        Content = new Image {Source = ImageSource.FromFile("unableToConnect.png")};
+		        return;
+		    }
 
 			//load the map before locating the user
 			map = new Xamarin.Forms.Maps.Map
@@ -103,7 +112,16 @@ namespace Solrato
 			{
 				geoLocator.StartListening(100, 100);
 			}
-			var position = await geoLocator.GetPositionAsync(10000);
+			XLabs.Platform.Services.Geolocation.Position position;
+			try
+			{
+				position = await geoLocator.GetPositionAsync(10000);
+			}
+			catch (Exception)
+			{
+				Content = new Image {Source = ImageSource.FromFile("LocationServicesDisabled.png")};
+				return;
+			}
 			            currentPosition = position;
 			//move the map to the users location
 				map.MoveToRegion(new MapSpan(
@@ -138,8 +156,11 @@ namespace Solrato
 			btnGo.Clicked += async (sender, e) => {
 				txtZipCode.Unfocus();
 				geoCoder = new Geocoder();
-				// Only the first geocoded position for the zip code is used.
+				// Only the first geocoded position for the zip code is used; a zip code that it
+				// cannot find leaves the map where it is.
 				var newPosition = await geoCoder.GetPositionsForAddressAsync(txtZipCode.Text);
+				if (!newPosition.IsAny())
+					return;
 				map.MoveToRegion(new MapSpan(
 							new Xamarin.Forms.Maps.Position(newPosition.ElementAt(0).Latitude, newPosition.ElementAt(0).Longitude), 0.5, 0.5));
 				map.HasZoomEnabled = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xamarin.Forms;
 
 namespace Solrato
@@ -61,8 +62,8 @@ namespace Solrato
 								    // Any failure parsing the date or pricing ends in the
 								    // manual-entry alert instead of a price.
 								    try
-								    {   // parse the amd date from the cloud
-								        itemDate = DateTime.Parse(resultfromCloud.Amd_Date);
+								    {   // parse the amd date from the cloud, written month first whatever the phone's locale
+								        itemDate = DateTime.Parse(resultfromCloud.Amd_Date, CultureInfo.InvariantCulture);
 
                                         // not all destination sets are per item signed with a year, which throws off discount calculations
 								        if (resultfromCloud.AMDDateIsYearless)
@@ -73,8 +74,14 @@ namespace Solrato
 								                // Yearless dates move forward a year at a time until
 								                // they are no more than six months before today. A
 								                // date 20 months back goes to 8 months back, then 4
-								                // months ahead.
+								                // months ahead, which the loop below takes back to 8
+								                // months back.
 								                itemDate = itemDate.AddYears(1);
+								            }
+								            // a date later in the year than today is from last year
+								            while (itemDate > DateTime.Today)
+								            {
+								                itemDate = itemDate.AddYears(-1);
 								            }
 								        }
 

@@ -54,9 +54,18 @@ namespace Solrato
 
                                         letsRock.IsRunning = true;
 
-                                        // No try/catch, so if the save throws, the spinner keeps
-                                        // running and the user is not marked as signed up.
-                                        await azureCloud.SaveEmailAndZipCode(customer);
+                                        // If the save fails, the spinner stops, an alert shows and
+                                        // the user is not marked as signed up.
+                                        try
+                                        {
+                                            await azureCloud.SaveEmailAndZipCode(customer);
+                                        }
+                                        catch (Exception)
+                                        {
+                                            letsRock.IsRunning = false;
+                                            await DisplayAlert("Something went wrong", "We couldn't send your information, please try again later", "Ok");
+                                            return;
+                                        }
 
                                         await DisplayAlert("Thank you!", "Your information has been received", "Ok");
                                         letsRock.IsRunning = false;

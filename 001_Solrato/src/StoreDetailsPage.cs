@@ -4,6 +4,7 @@ using Xamarin.Forms.Maps;
 using XLabs.Platform.Services.Geolocation;
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Solrato
 {
@@ -43,16 +44,25 @@ namespace Solrato
 					IsRunning = true
 				}
 			};
-			// Fire-and-forget async void: the constructor returns before data arrives, and any
-			// exception from the fetch is not observed by the caller.
+			// Fire-and-forget async void: the constructor returns before data arrives; a failed
+			// fetch shows the unable-to-connect image.
 			PopulateLabels (StoreName);
 		}
 
 		async void PopulateLabels (string StoreName)
 		{
-			// Every label below reads from this result, so a null store throws on the first
-			// property access and the spinner never goes away.
-			var store = await DependencyService.Get<IAzureDataStore> (DependencyFetchTarget.GlobalInstance).GetStoreDetails (StoreName);
+			// Every label below reads from this result, so a failed fetch or a store that isn't
+			// found gives the unable-to-connect image in place of the spinner.
+			StoreInfo store;
+			try {
+				store = await DependencyService.Get<IAzureDataStore> (DependencyFetchTarget.GlobalInstance).GetStoreDetails (StoreName);
+			} catch (Exception) {
+				store = null;
+			}
+			if (store == null) {
+				Content = new Image { Source = ImageSource.FromFile ("unableToConnect.png") };
+				return;
+			}
 			lblStoreName = new Label { Text = store.Name, HeightRequest = 20 };
 			lblAddress = new Label { Text = store.Address, HeightRequest = 20 };
 			lblCityStateZip = new Label { Text = store.City + ", " + store.State + " " + store.Zip,HeightRequest = 20 };
@@ -91,10 +101,16 @@ namespace Solrato
 				Device.OpenUri(new Uri(CleanPhoneNumber()));
 			};
 			// The current position is awaited on each tap, so a tap can wait up to the 10 second
-			// geolocator timeout before maps opens.
+			// geolocator timeout before maps opens; without a position an alert shows instead.
 			btnDirections.Clicked += async (sender, e) =>
 			{
-				var currentLocation = await GetPossibleCurrentAddress();
+				string currentLocation;
+				try {
+					currentLocation = await GetPossibleCurrentAddress();
+				} catch (Exception) {
+					await DisplayAlert ("Location Services Required", "Please turn on Location Services to use this feature", "Ok");
+					return;
+				}
 				var destination = "";
 				var url = "";
 				if (Device.OS == TargetPlatform.iOS) {
@@ -216,15 +232,14 @@ namespace Solrato
 		{
 			var geoLocator = DependencyService.Get<IGeolocator> (DependencyFetchTarget.GlobalInstance);
 			var currentLocation = await geoLocator.GetPositionAsync (timeout: 10000);
-			// ToString uses the current culture, so a comma decimal separator would split
-			// coordinates inside the URL.
-			var address = currentLocation.Latitude.ToString () + "," + currentLocation.Longitude.ToString ();
+			// The invariant culture keeps a comma decimal separator out of the URL's coordinates.
+			var address = currentLocation.Latitude.ToString (CultureInfo.InvariantCulture) + "," + currentLocation.Longitude.ToString (CultureInfo.InvariantCulture);
 			return address;
 		}
 
 		string GetDestinationAddress()
 		{
-			var address = storeLat.ToString () + "," + storeLon.ToString ();
+			var address = storeLat.ToString (CultureInfo.InvariantCulture) + "," + storeLon.ToString (CultureInfo.InvariantCulture);
 			return address;
 		}
 	}

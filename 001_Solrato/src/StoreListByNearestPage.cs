@@ -43,7 +43,14 @@ namespace Solrato
 
 		async void SetInitialContentView()
 		{
-			var list = await SortListOfStoresByNearest ();
+			List<StoreInfo> list;
+			try {
+				list = await SortListOfStoresByNearest ();
+			} catch (Exception) {
+				// No fix or no store list: the spinner gives way to the no-internet image.
+				Content = new Image { Source = ImageSource.FromFile ("noInternet.png") };
+				return;
+			}
 
 			listOfStores = new ListView { 
 				ItemTemplate = new DataTemplate (typeof(StoreListingCell)),

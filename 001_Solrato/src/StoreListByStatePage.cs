@@ -34,7 +34,7 @@ namespace Solrato
                 // store list has loaded.
                 Content = CallActivityIndicator();
                 // Not awaited, so the constructor returns at once and the list is swapped in
-                // later; an exception thrown while loading is not caught here.
+                // later, or the no-internet image when loading fails.
                 SetInitialContentView();
             }
             else
@@ -53,7 +53,16 @@ namespace Solrato
         /// </summary>
         async void SetInitialContentView()
         {
-            List<Grouping<string, StoreInfo>> storesSortedByState = await SortListOfStoresByState();
+            List<Grouping<string, StoreInfo>> storesSortedByState;
+            try
+            {
+                storesSortedByState = await SortListOfStoresByState();
+            }
+            catch (Exception)
+            {
+                Content = new Image { Source = "noInternet.png" };
+                return;
+            }
 
             //ListView of stores grouped by state 
             this.listOfStores = new ListView

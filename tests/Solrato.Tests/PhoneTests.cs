@@ -11,6 +11,10 @@ namespace Solrato.Tests
     {
         internal static Phone Launch() => Phone.Launch(typeof(Solrato.Droid.MainActivity).Assembly);
 
+        /// <summary>Sets the phone's locale, as its settings would.</summary>
+        internal static void Locale(Phone phone, string name) =>
+            phone.Looper.Send(_ => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(name), null);
+
         internal static string Open(Phone phone, string menuEntry)
         {
             phone.Do("menu");

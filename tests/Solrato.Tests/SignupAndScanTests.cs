@@ -45,6 +45,18 @@ namespace Solrato.Tests
         }
 
         [Fact]
+        public void SignupWhenTheCloudFailsAlertsAndKeepsTheFields()
+        {
+            var phone = AtSignup("down@example.com", "down@example.com", "19102");
+
+            Cloud.Down(() => Assert.Contains("ALERT Something went wrong:", phone.Do("tap Submit")));
+            var screen = phone.Do("tap Ok");
+            Assert.Contains("[Email: down@example.com]\n[Confirm Email: down@example.com]\n[Zip Code: 19102]\n", screen);
+            Assert.DoesNotContain("...", screen);
+            Assert.False(DependencyService.Get<ILocalStorage>().GetValueForUserSignup());
+        }
+
+        [Fact]
         public void SignupOfflineStoresNothing()
         {
             var phone = AtSignup("offline@example.com", "offline@example.com", "19102");
@@ -54,9 +66,11 @@ namespace Solrato.Tests
             Assert.DoesNotContain(Cloud.Rows("Selrefen_Customer_Info"), r => (string)r["email"] == "offline@example.com");
         }
 
-        static string Scan(string code, out Newtonsoft.Json.Linq.JToken[] newRows)
+        static string Scan(string code, out Newtonsoft.Json.Linq.JToken[] newRows, string locale = null)
         {
             var phone = Launch();
+            if (locale != null)
+                Locale(phone, locale);
             var before = Cloud.Rows("Selrefen_Scanned_Items").Count;
             phone.Do("camera " + code);
             Open(phone, "Scan Barcode");
@@ -81,6 +95,7 @@ namespace Solrato.Tests
 
             Assert.Contains("ALERT Woo-hoo! you get 90% off!: Item: Wool Coat\nToday's Price: $2.00 [Ok]", screen);
             AssertLogged(rows, "2000000000015", true);
+            Assert.Contains("ALERT Woo-hoo! you get 90% off!: Item: Wool Coat\nToday's Price: 2,00 € [Ok]", Scan("2000000000015", out _, "de-DE"));
         }
 
         [Theory]
@@ -94,17 +109,25 @@ namespace Solrato.Tests
         }
 
         [Fact]
-        public void ScanOfAYearlessDateMovesItToWithinSixMonthsBeforeToday()
+        public void ScanOfAYearlessDateTakesItsLatestDayNotAfterToday()
         {
-            var date = DateTime.Parse("3/15", new System.Globalization.CultureInfo("en-US"));
-            while (date < DateTime.Today.AddMonths(-6))
-                date = date.AddYears(1);
+            var date = new DateTime(DateTime.Today.Year, 3, 15);
+            if (date > DateTime.Today)
+                date = date.AddYears(-1);
             var discount = Utils.GetAMDPrice(date.ToString(), "16").AppliedDiscount;
 
             var screen = Scan("2000000000039", out var rows);
 
             Assert.Contains(discount < 10 ? "ALERT New Arrival:" : "ALERT Woo-hoo! you get " + discount + "% off!", screen);
             AssertLogged(rows, "2000000000039", true);
+
+            // Tomorrow's day without a year is a day of last year, long marked down.
+            var tomorrow = DateTime.Today.AddDays(1).ToString("M/d", System.Globalization.CultureInfo.InvariantCulture);
+            Cloud.Add("Amd_Items", new Newtonsoft.Json.Linq.JObject
+            {
+                ["Barcode"] = "2000000000046", ["Description"] = "Wool Scarf", ["Amd_Date"] = tomorrow, ["Price"] = 10, ["AMDDateIsYearless"] = true
+            });
+            Assert.Contains("ALERT Woo-hoo! you get 90% off!: Item: Wool Scarf\nToday's Price: $1.00 [Ok]", Scan("2000000000046", out _));
         }
 
         [Fact]

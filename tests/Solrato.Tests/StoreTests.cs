@@ -84,6 +84,9 @@ namespace Solrato.Tests
             Assert.Contains("NOTHING TO TAP Go", phone.Do("tap Go"));
             Assert.Contains("[Zip Code: 19901]", phone.Do("type Zip Code 12"));
             Assert.Contains("<map centre 39.1582,-75.5244;", phone.Do("tap Go"));
+            phone.Do("clear Zip Code");
+            phone.Do("type Zip Code 99999");
+            Assert.StartsWith("== Map of Stores\n[Zip Code: 99999]\n(Go)\n<map centre 39.1582,-75.5244;", phone.Do("tap Go"));
 
             Assert.StartsWith("== Store Details\n<img: mapIcon.png>\nThrift Corner Dover\n", phone.Do("tap Thrift Corner Dover"));
         }
@@ -107,6 +110,34 @@ namespace Solrato.Tests
                          "(856) 555-0105\n(Call Store)\n(Directions)\nStore Hours:\nMon - Sun\n9am - 9pm\n", details);
             Assert.StartsWith("OPEN tel:856-555-0105\n", phone.Do("tap Call Store"));
             Assert.StartsWith("OPEN http://maps.google.com/?daddr=39.945,-75.118&saddr=39.95,-75.16\n", phone.Do("tap Directions"));
+        }
+
+        [Fact]
+        public void DirectionsAskForLocationWithoutAFixAndWriteCoordinatesWithDotsInAnyLocale()
+        {
+            var phone = AtStoreList("off");
+            phone.Do("tap Thrift Corner Camden");
+
+            Assert.Contains("ALERT Location Services Required: Please turn on Location Services to use this feature [Ok]", phone.Do("tap Directions"));
+            phone.Do("tap Ok");
+            phone.Do("location 39.95,-75.16");
+            Locale(phone, "de-DE");
+            Assert.StartsWith("OPEN http://maps.google.com/?daddr=39.945,-75.118&saddr=39.95,-75.16\n", phone.Do("tap Directions"));
+        }
+
+        [Fact]
+        public void StorePagesShowTheirImagesWhenTheCloudIsDown()
+        {
+            var phone = AtStoreList();
+            Cloud.Down(() =>
+            {
+                Assert.Equal("== Stores Near Me\n<img: noInternet.png>\n", phone.Do("tap Nearest"));
+                phone.Do("back");
+                Assert.Equal("== Map of Stores\n<img: unableToConnect.png>\n", phone.Do("tap Map"));
+                phone.Do("back");
+                Assert.Equal("== Store Details\n<img: unableToConnect.png>\n", phone.Do("tap Thrift Corner Camden"));
+                Assert.Equal("== Stores by State\n<img: noInternet.png>\n", Open(phone, "Store Locations"));
+            });
         }
 
         [Fact]
