@@ -220,6 +220,20 @@ namespace Solrato
 				btnGo.IsEnabled = false;
 		}
 
+		// Listening stops while the page is hidden and starts again when it shows.
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			if (geoLocator != null && !geoLocator.IsListening)
+				geoLocator.StartListening(100, 100);
+		}
+
+		protected override void OnDisappearing()
+		{
+			base.OnDisappearing();
+			geoLocator?.StopListening();
+		}
+
 		void Beautify()
 		{
 			if (Device.OS == TargetPlatform.Android)

@@ -115,8 +115,8 @@ namespace Solrato
 				//close keyboard onclick
 				txtPrice.Unfocus();
 				
-				//see if price is null, if so, ask them to put an amount in
-				if (txtPrice.Text != null)
+				//see if price is empty, if so, ask them to put an amount in
+				if (!string.IsNullOrEmpty(txtPrice.Text))
 				{
 					//print an error if no discount selected
 					if (picker.SelectedIndex == -1)

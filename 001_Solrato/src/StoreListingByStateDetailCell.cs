@@ -96,10 +96,10 @@ namespace Solrato
             gridContent.Children.Add(layoutCityStateZip);
             gridContent.Children.Add(lblPhone);
             
-            Grid.SetRow(lblStoreName, 1);
-            Grid.SetRow(lblAddress, 2);
-            Grid.SetRow(layoutCityStateZip, 3);
-            Grid.SetRow(lblPhone, 4);
+            Grid.SetRow(lblStoreName, 0);
+            Grid.SetRow(lblAddress, 1);
+            Grid.SetRow(layoutCityStateZip, 2);
+            Grid.SetRow(lblPhone, 3);
         }
 
         private void Beautify()
