@@ -1,4 +1,4 @@
-// Stand-in for the Android API (Mono.Android) that 002_SolratoDroid calls. Each part follows the
+// Stand-in for the Android API (Mono.Android) that SolratoDroid calls. Each part follows the
 // stand-in phone's state (PhoneState): network, GPS, shared preferences, the app's manifest.
 using System;
 using System.Collections.Generic;
