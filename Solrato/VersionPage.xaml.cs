@@ -15,7 +15,7 @@ namespace Solrato
             // The year comes from the device clock when the page is created.
             lblCopyright.Text = String.Format("© Copyright {0} Example Software Co.", DateTime.Now.Year);
 
-			if (Device.RuntimePlatform == "Android")
+			if (Device.RuntimePlatform == Device.Android)
 			{
 				StyleButtonsForAndroid();
 			}
@@ -35,7 +35,7 @@ namespace Solrato
 		/// </summary>
 		async void OnClickedTerms(object sender, EventArgs e)
 		{
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 await Navigation.PushAsync(new TermsOfUsePage());
             }
@@ -47,7 +47,7 @@ namespace Solrato
 
 		async void OnClickedPrivacy(object sender, EventArgs e)
 		{
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 await Navigation.PushAsync(new PrivatePolicyPage());
             }

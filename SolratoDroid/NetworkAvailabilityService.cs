@@ -28,7 +28,7 @@ namespace Solrato.Droid
         {
             get
             {
-                return Android.App.Application.Context.GetSystemService("phone") as TelephonyManager;
+                return Android.App.Application.Context.GetSystemService(Context.TelephonyService) as TelephonyManager;
             }
         }
 
@@ -36,7 +36,7 @@ namespace Solrato.Droid
         {
             get
             {
-                return Android.App.Application.Context.GetSystemService("connectivity") as ConnectivityManager;
+                return Android.App.Application.Context.GetSystemService(Context.ConnectivityService) as ConnectivityManager;
             }
         }
 
