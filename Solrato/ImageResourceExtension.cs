@@ -20,9 +20,7 @@ namespace Solrato
             }
 
             // Source must be the full embedded-resource id, including its namespace path.
-            var imageSource = Xamarin.Forms.ImageSource.FromResource(Source, typeof(ImageResourceExtension).Assembly);
-
-            return imageSource;
+            return Xamarin.Forms.ImageSource.FromResource(Source, typeof(ImageResourceExtension).Assembly);
         }
     }
 }

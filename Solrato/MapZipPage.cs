@@ -104,7 +104,7 @@ namespace Solrato
 
 
 			//find user location
-			XLabs.Platform.Services.Geolocation.Position currentPosition = null;
+			XLabs.Platform.Services.Geolocation.Position currentPosition;
 			geoLocator = DependencyService.Get<IGeolocator>();
 			// Listening starts only when it isn't already running, so a second page opened from
 			// the same geolocator doesn't start it again.
@@ -112,17 +112,15 @@ namespace Solrato
 			{
 				geoLocator.StartListening(100, 100);
 			}
-			XLabs.Platform.Services.Geolocation.Position position;
 			try
 			{
-				position = await geoLocator.GetPositionAsync(10000);
+				currentPosition = await geoLocator.GetPositionAsync(10000);
 			}
 			catch (Exception)
 			{
 				Content = new Image {Source = ImageSource.FromFile("LocationServicesDisabled.png")};
 				return;
 			}
-			            currentPosition = position;
 			//move the map to the users location
 				map.MoveToRegion(new MapSpan(
 					new Xamarin.Forms.Maps.Position(currentPosition.Latitude, currentPosition.Longitude), 1, 1));

@@ -57,7 +57,7 @@ namespace Solrato
                     string monthPrefix = Day.Month >= 10 ? Day.Month.ToString() : "0" + Day.Month.ToString();
                     AMD_Matrix discount = new AMD_Matrix
                     {
-                        DiscountPercentage = (short)i,
+                        DiscountPercentage = i,
                         DiscountRowDate = monthPrefix + "/" + dayPrefix + "/" + Day.Year,
                         DiscountRowText = i + "% off Sticker Price"
                     };

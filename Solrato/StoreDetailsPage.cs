@@ -224,8 +224,7 @@ namespace Solrato
 		/// </summary>
 		string CleanPhoneNumber()
 		{
-			var clean = lblPhone.Text.Remove (0, 1).Remove (3, 2).Insert (3, "-").Insert (0, "tel:");
-			return clean;
+			return lblPhone.Text.Remove (0, 1).Remove (3, 2).Insert (3, "-").Insert (0, "tel:");
 		}
 
 		async System.Threading.Tasks.Task<string> GetPossibleCurrentAddress()
@@ -233,14 +232,12 @@ namespace Solrato
 			var geoLocator = DependencyService.Get<IGeolocator> (DependencyFetchTarget.GlobalInstance);
 			var currentLocation = await geoLocator.GetPositionAsync (timeout: 10000);
 			// The invariant culture keeps a comma decimal separator out of the URL's coordinates.
-			var address = currentLocation.Latitude.ToString (CultureInfo.InvariantCulture) + "," + currentLocation.Longitude.ToString (CultureInfo.InvariantCulture);
-			return address;
+			return currentLocation.Latitude.ToString (CultureInfo.InvariantCulture) + "," + currentLocation.Longitude.ToString (CultureInfo.InvariantCulture);
 		}
 
 		string GetDestinationAddress()
 		{
-			var address = storeLat.ToString (CultureInfo.InvariantCulture) + "," + storeLon.ToString (CultureInfo.InvariantCulture);
-			return address;
+			return storeLat.ToString (CultureInfo.InvariantCulture) + "," + storeLon.ToString (CultureInfo.InvariantCulture);
 		}
 	}
 }

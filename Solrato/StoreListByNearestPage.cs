@@ -105,9 +105,7 @@ namespace Solrato
 		string MetersToMiles(double meters)
 		{
 			// 3218.688 m / 1609.344 gives "2.00 mi".
-			var d = meters / METERS_IN_MILE;
-			var e = d.ToString ("0.00") + " mi";
-			return (e);
+			return (meters / METERS_IN_MILE).ToString ("0.00") + " mi";
 		}
 	}
 }

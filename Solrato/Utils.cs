@@ -100,8 +100,7 @@ namespace Solrato
         public static bool isValidDecimalEntry(string price)
         {
             double n;
-            bool isNumeric = double.TryParse(price, out n);
-            return isNumeric;
+            return double.TryParse(price, out n);
         }
 
 

@@ -78,7 +78,7 @@ namespace Solrato
 
                 // The web view fetches the image itself, so a failed download shows inside the web
                 // view, not as the offline image.
-                source.Html = data.ToString();
+                source.Html = data;
 
                 var webview = new WebView
                 {

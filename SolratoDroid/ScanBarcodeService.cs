@@ -23,15 +23,14 @@ namespace Solrato.Droid
         {
             MobileBarcodeScanner scanner = new MobileBarcodeScanner();
             scanner.TopText = "Align barcode with the red line";
-            string BottomText = scanner.BottomText = "Center the barcode and avoid glare and shadows";
+            scanner.BottomText = "Center the barcode and avoid glare and shadows";
             // Awaits until the scanner screen closes with a result or without one.
             ZXing.Result result = await scanner.Scan(new MobileBarcodeScanningOptions
             {
                 AutoRotate = false
             });
 
-            string msg = HandleResult(result);
-            return msg;
+            return HandleResult(result);
         }
 
         [Preserve(Conditional = true)]
