@@ -3,14 +3,11 @@ using System.Collections.ObjectModel;
 
 namespace Solrato
 {
-    /// <summary>
-    /// StoreInfo here is a type parameter that hides the StoreInfo class.
-    /// </summary>
-    public class Grouping<K, StoreInfo> : ObservableCollection<StoreInfo>
+    public class Grouping<K, T> : ObservableCollection<T>
     {
         public K Key { get; private set; }
 
-        public Grouping(K key, IEnumerable<StoreInfo> items)
+        public Grouping(K key, IEnumerable<T> items)
         {
             Key = key;
             foreach (var item in items)

@@ -86,13 +86,13 @@ namespace Solrato
 								        }
 
 								        //once we convert to a date time, convert to string
-								        var AdmDate = itemDate.ToString();
+								        var amdDate = itemDate.ToString();
 
 
                                         // utilizes Util.GetAMDPrice()
                                         var amdPrice = resultfromCloud.Price;
                                         // The date and price are both passed as strings.
-                                        var newPrice = Utils.GetAMDPrice(AdmDate, amdPrice.ToString());
+                                        var newPrice = Utils.GetAMDPrice(amdDate, amdPrice.ToString());
 
                                         // Discounts under 10% are reported as a new arrival, with
                                         // no price shown.
